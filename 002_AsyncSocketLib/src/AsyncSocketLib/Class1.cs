@@ -383,8 +383,8 @@ namespace AsyncSocketLib
                 byte[] msg;
                 byte[] data_raw = data;
                 msg = new byte[data_raw.Length + 2];
-                msg[0] = m_ClientCmdGroup;
-                msg[1] = m_ClientCmdType;
+                msg[0] = group;
+                msg[1] = type;
                 Array.Copy(data_raw, 0, msg, 2, data_raw.Length);
                 BasicMessage message = new BasicMessage(msg);
                 m_ClientSocket.SendAsync(message);

@@ -12,8 +12,8 @@ namespace AsyncSocketLib
         }
     }
     /// <summary>
-    /// Group, Type and Data hold a raw message. The tuner handler fills only ClientIP and Message,
-    /// so Data stays null and IsSendFromServer stays false.
+    /// Group, Type and Data hold a raw message; IsSendFromServer sends it from the server to
+    /// ClientIP, else from the client.
     /// </summary>
     public class SocketSendMessageEventArgs : EventArgs
     {

@@ -157,10 +157,15 @@ namespace AsyncSocketLib.Command
 
                 case (byte)Type.ST_SET_SETTINGS_RST:
                     
-                        // This case raises a send-message event rather than SetUpSystemTunerEvent.
+                        // This case raises a send-message event rather than SetUpSystemTunerEvent:
+                        // the server replies to that client with the set-up result.
                         OnSocketSendMessage(new SocketSendMessageEventArgs()
                         {
+                            IsSendFromServer = true,
                             ClientIP = clientIP,
+                            Group = (byte)CmdGroup.SystemTuner,
+                            Type = (byte)Type.ST_SET_SETTINGS_RST,
+                            Data = new byte[] { (byte)(Data_SetUpResult) },
                             Message = "ST_SET_SETTINGS_RST"
                         });
             
