@@ -466,7 +466,7 @@ namespace GalvoZa.Controls.AppMgr
         /// tool can appear more than once, one entry per install path or executable. A new list is
         /// built on every call.
         /// </summary>
-        List<Description_PELRAVEL_Project> getPelravel_Description()
+        internal static List<Description_PELRAVEL_Project> getPelravel_Description()
         {
             List<Description_PELRAVEL_Project> PELRAVEL_Apps = new List<Description_PELRAVEL_Project>();
 

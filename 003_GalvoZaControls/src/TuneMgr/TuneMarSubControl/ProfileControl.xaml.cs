@@ -2,24 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using System.Management;
 using System.Threading;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
-using CardControl;
 using gma.System.Windows;
 using KeyboardCodeProcess;
 using GalvoZa.Controls.TuneMgr;
-using GalvoZa.Controls.TuneMgr.SetFunction;
-using GalvoZa.SocketFunction;
 using Microsoft.Win32;
-using GameMode;
-using Core;
-using SocketSend;
-using System.Windows.Ink;
 
 namespace GalvoZa.Controls.TuneMgr.TuneMarSubControl
 {
@@ -250,7 +242,7 @@ namespace GalvoZa.Controls.TuneMgr.TuneMarSubControl
             }
             else
             {
-                if (!tuneMer.IsSupportOC)
+                if (tuneMer.IsSupportOC != Visibility.Visible)
                 {
                     // Cycles through indices 0 to 4 and wraps to 0 after 4, e.g. 4 goes to 0 and 2
                     // goes to 3.
@@ -727,6 +719,22 @@ namespace GalvoZa.Controls.TuneMgr.TuneMarSubControl
             }
         }
         #endregion
+
+        /// <summary>
+        /// Saves the recorded keys (the three columns of hotkeyGrid) as the hotkey of the profile
+        /// chosen in comboBox.
+        /// </summary>
+        private void btn_apply_Click(object sender, RoutedEventArgs e)
+        {
+            if (comboBox.SelectedIndex < 0)
+                return;
+            Profile profile = tuneMer.Profile[comboBox.SelectedIndex + 1];
+            profile.Hotkey1 = ((TextBlock)hotkeyGrid.Children[0]).Text;
+            profile.Hotkey2 = ((TextBlock)hotkeyGrid.Children[1]).Text;
+            profile.Hotkey3 = ((TextBlock)hotkeyGrid.Children[2]).Text;
+            tuneMer.SaveProfiles();
+            tuneMer.IsSaveBtn = false;
+        }
 
         private void HoktkeyTextbox_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {

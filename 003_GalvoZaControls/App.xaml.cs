@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace GalvoZa
+{
+    public partial class App : Application
+    {
+    }
+}
