@@ -43,13 +43,13 @@ namespace GalvoZa.Controls.TuneMgr.TuneMarSubControl
         }
 
         /// <summary>
-        /// Prepares the window before its first showing: centred on the screen, over the app.
+        /// Prepares the window before its first showing: centred on the screen and activated when
+        /// shown. (The app's window may not have been shown yet, so it cannot be the owner.)
         /// </summary>
         public void iniSetWindow()
         {
             WindowStartupLocation = WindowStartupLocation.CenterScreen;
-            if (Application.Current.MainWindow != this)
-                Owner = Application.Current.MainWindow;
+            ShowActivated = true;
         }
 
         private void btn_close_Click(object sender, RoutedEventArgs e)
