@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using AsyncClientServerLib.Client;
 using AsyncClientServerLib.Message;
 using AsyncClientServerLib.Server;
 using AsyncSocketLib;
@@ -67,6 +68,26 @@ namespace GalvoZa.Tests
                 var found = server.GetClientList().FirstOrDefault(x => x.ClientUID.Contains(message.Item1));
                 Assert.NotNull(found);
                 Assert.Equal(client.Client.LocalEndPoint.ToString(), message.Item1);
+            }
+        }
+
+        [Fact]
+        public void BasicClientExchangesMessagesWithTheServer()
+        {
+            var replies = new BlockingCollection<byte[]>();
+            using (var client = new BasicSocketClient())
+            {
+                client.ReceiveMessageEvent += (h, m) => replies.Add(((BasicMessage)m).GetBuffer());
+                client.Connect(new IPEndPoint(IPAddress.Loopback, port));
+                client.SendAsync(new BasicMessage(new byte[] { 0, 0, 65 }));
+                Assert.Equal(new byte[] { 0, 0, 65 }, Next().Item2);
+
+                server.GetClientList().Single().TcpSocketClientHandler.SendAsync(new BasicMessage(new byte[] { 0, 0x10, 66 }));
+                Assert.True(replies.TryTake(out var reply, 5000));
+                Assert.Equal(new byte[] { 0, 0x10, 66 }, reply);
+
+                client.Close();
+                Assert.True(closed.TryTake(out _, 5000));
             }
         }
 
