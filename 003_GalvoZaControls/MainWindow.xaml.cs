@@ -113,9 +113,9 @@ namespace GalvoZa
                 {
                     int[] cores = { Intel_CPU_Core_1, Intel_CPU_Core_2, Intel_CPU_Core_3, Intel_CPU_Core_4, Intel_CPU_Core_5, Intel_CPU_Core_6 };
                     for (int i = 0; i < cores.Length; i++)
-                        HttpWebCommand(Constants.__URL_LOCAL_SERVICE__ + "cpu/overclock?set core" + (i + 1) + " " + cores[i]);
+                        Helpers.LocalService("cpu/overclock?set core" + (i + 1) + " " + cores[i]);
                 }
-                HttpWebCommand(Constants.__URL_LOCAL_SERVICE__ + "cpu/overclock?set state " + (value ? 1 : 0));
+                Helpers.LocalService("cpu/overclock?set state " + (value ? 1 : 0));
             }
         }
 
