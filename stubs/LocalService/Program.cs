@@ -4,6 +4,7 @@
 // ("?get <name>") with the kept value, empty when never set. It drives no hardware.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Text;
 
@@ -28,8 +29,16 @@ namespace LocalService
                     Uri.UnescapeDataString(context.Request.Url.Query.TrimStart('?')), out body);
                 byte[] bytes = Encoding.UTF8.GetBytes(body);
                 context.Response.ContentType = "text/plain; charset=utf-8";
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                context.Response.Close();
+                try
+                {
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+                catch (Exception ex) when (ex is IOException || ex is HttpListenerException)
+                {
+                    // The client hung up before the answer was written; the next request is served.
+                    context.Response.Abort();
+                }
             }
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -22,6 +23,14 @@ namespace GalvoZa.Controls.AppMgr
             };
             listApps.ItemsSource = apps;
             listTags.SelectedIndex = 0;
+            // Add is offered only while AppItems ends with its blank entry (fewer than 12 apps).
+            btnAddApp.IsEnabled = HasRoom;
+            manager.AppItems.CollectionChanged += (s, e) => btnAddApp.IsEnabled = HasRoom;
+        }
+
+        private bool HasRoom
+        {
+            get { return string.IsNullOrEmpty(manager.AppItems[manager.AppItems.Count - 1].File); }
         }
 
         private TagItem SelectedTag
@@ -60,8 +69,13 @@ namespace GalvoZa.Controls.AppMgr
 
         private void btnDeleteTag_Click(object sender, RoutedEventArgs e)
         {
-            if (SelectedTag != null && SelectedTag.IsNotDefaultTag)
-                manager.DeleteTag(SelectedTag);
+            TagItem tag = SelectedTag;
+            if (tag == null || !tag.IsNotDefaultTag)
+                return;
+            // The tag's apps go with it, or they would stay in AppItems unseen.
+            foreach (AppItem app in manager.AppItems.Where(a => a.Tag == tag.Name && !string.IsNullOrEmpty(a.File)).ToList())
+                manager.DeleteApp(app);
+            manager.DeleteTag(tag);
         }
 
         private void btnRenameTag_Click(object sender, RoutedEventArgs e)

@@ -25,7 +25,7 @@ namespace GalvoZa.Libraries
         private static extern bool FreeLibrary(IntPtr hModule);
         [DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
         private static extern bool EnumResourceNames(IntPtr hModule, IntPtr lpszType, EnumResNameProc lpEnumFunc, IntPtr lParam);
-        [DllImport("kernel32.dll", SetLastError = true)]
+        [DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
         private static extern IntPtr FindResource(IntPtr hModule, IntPtr lpName, IntPtr lpType);
         [DllImport("kernel32.dll", SetLastError = true)]
         private static extern IntPtr LoadResource(IntPtr hModule, IntPtr hResInfo);

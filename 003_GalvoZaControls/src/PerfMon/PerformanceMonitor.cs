@@ -33,7 +33,7 @@ namespace GalvoZa.Controls.PerfMon
         }
 
         /// <summary>
-        /// The CPU temperature in the chosen unit, N/A when the service reports none.
+        /// The CPU temperature with the chosen unit (℃ or ℉), N/A when the service reports none.
         /// </summary>
         public string CPU_Temperature
         {
@@ -42,7 +42,7 @@ namespace GalvoZa.Controls.PerfMon
                 if (cpuTemperatureCelsius == null)
                     return NotAvailable;
                 double value = IsUsingCelsiusDegree ? cpuTemperatureCelsius.Value : cpuTemperatureCelsius.Value * 9 / 5 + 32;
-                return value.ToString("0", CultureInfo.InvariantCulture);
+                return value.ToString("0", CultureInfo.InvariantCulture) + (IsUsingCelsiusDegree ? "℃" : "℉");
             }
         }
 
