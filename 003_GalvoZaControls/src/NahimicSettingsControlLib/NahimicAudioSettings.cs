@@ -344,6 +344,9 @@ namespace NahimicSettingsControlLib
 
     public interface INSStore
     {
+        void _VtblGap1_1();
+        void _VtblGap2_1();
+
         /// <summary>
         /// The setting is passed as the underlying integer of ENahimicSetting. The returned
         /// INSSetting is a runtime-callable wrapper, and the caller owns its release.
@@ -364,6 +367,7 @@ namespace NahimicSettingsControlLib
     [ComImport]
     public interface INSProfile
     {
+        void _VtblGap1_1();
 
         /// <summary>
         /// The BSTR that comes back is converted to a managed string and then freed by the
@@ -378,14 +382,17 @@ namespace NahimicSettingsControlLib
 
     /// <summary>
     /// Calls through this interface go to vtable slots in the order the methods are declared here.
-    /// The DispId values matter only for late-bound IDispatch calls, so gaps or changes in them do
-    /// not move the early-bound slots.
+    /// Each DispId is 0x60020000 plus the method's place in the control's interface, so every gap
+    /// in them is a method of the control held here by a _VtblGap placeholder, which keeps each
+    /// declared method in its own slot.
     /// </summary>
     [TypeIdentifier]
     [Guid("E5B1C2D0-798D-11E5-A837-0800200C9A66")]
     [ComImport]
     public interface INSSimpleControl
     {
+        void _VtblGap1_1();
+
         /// <summary>
         /// The count gives the valid index range for GetProfile, from 0 to count minus 1. A count
         /// of zero means no index is valid.
@@ -405,6 +412,11 @@ namespace NahimicSettingsControlLib
             [In] int nIndex,
             [Out] [MarshalAs(UnmanagedType.Interface)] out INSProfile ppProfile
         );
+
+        void _VtblGap2_1();
+        void _VtblGap3_1();
+        void _VtblGap4_1();
+        void _VtblGap5_1();
 
         /// <summary>
         /// Returns a new wrapper on each call. Compare profiles through their data, not through
@@ -435,6 +447,11 @@ namespace NahimicSettingsControlLib
         (
             [Out] [MarshalAs(UnmanagedType.Interface)] out INSStore ppStore
         );
+
+        void _VtblGap6_1();
+        void _VtblGap7_1();
+        void _VtblGap8_1();
+        void _VtblGap9_1();
 
         /// <summary>
         /// The client is marshaled in both directions, so the engine may replace the reference on

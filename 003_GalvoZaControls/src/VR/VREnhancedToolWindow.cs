@@ -61,18 +61,20 @@ namespace PELRAVEL_VR_Enhanced_Tool
 
         private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
+            // WM_DEVICECHANGE is a sent message, during which no COM (WMI) call may be made: the
+            // check runs after it, from the dispatcher.
             if (msg == WM_DEVICECHANGE)
-                checkUSB_Devices();
+                Dispatcher.BeginInvoke(new Action(checkUSB_Devices));
             return IntPtr.Zero;
         }
 
         /// <summary>
-        /// Takes the present state without telling it: false when a headset is connected now.
+        /// Reports the present state without storing or telling it: false when a headset is
+        /// connected now, so the checkUSB_Devices that follows still tells it.
         /// </summary>
         public bool IniCheckUSB_Devices()
         {
-            IsVR_Ready = !IsHeadsetConnected();
-            return IsVR_Ready;
+            return !IsHeadsetConnected();
         }
 
         /// <summary>

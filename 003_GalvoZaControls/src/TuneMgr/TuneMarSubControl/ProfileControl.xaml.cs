@@ -297,6 +297,9 @@ namespace GalvoZa.Controls.TuneMgr.TuneMarSubControl
             {
 
                 tuneMer.Shift_Data.CurrentShiftType = (Shift.ShiftType)this.shift_Control.listbox_tabs_DC_Mode.SelectedIndex;
+                // The chosen shift is the current status profile's, kept with the profiles.
+                tuneMer.DefauleStatusProfile.Shift = this.shift_Control.listbox_tabs_DC_Mode.SelectedIndex;
+                tuneMer.SaveProfiles();
 
                 GalvoZa.Properties.Settings.Default.DC_ECO_Mode = this.shift_Control.listbox_tabs_DC_Mode.SelectedIndex;
 
@@ -423,6 +426,10 @@ namespace GalvoZa.Controls.TuneMgr.TuneMarSubControl
             // Set after the DC-mode early return, so in DC mode PowerStatus is never 1 and every
             // mains event calls this method again.
             PowerStatus = 1;
+            // The chosen shift is the current status profile's, kept with the profiles, even when
+            // a user profile has already applied the same shift.
+            tuneMer.DefauleStatusProfile.Shift = this.shift_Control.listbox_tabs.SelectedIndex;
+            tuneMer.SaveProfiles();
             // Settings are saved and a settings request is sent only when the shift type really
             // changes; the overclock steps below run on every call.
             if (tuneMer.Shift_Data.CurrentShiftType != (Shift.ShiftType)this.shift_Control.listbox_tabs.SelectedIndex)
