@@ -34,9 +34,11 @@ namespace GalvoZa.Tests
             Directory.Delete(root, true);
         }
 
-        private int Run(string arg)
+        private int Run(string arg, string setpriv = null)
         {
-            var info = new ProcessStartInfo("mono", "\"" + exe + "\" " + arg) { UseShellExecute = false };
+            var command = "\"" + exe + "\" " + arg;
+            var info = setpriv == null ? new ProcessStartInfo("mono", command) : new ProcessStartInfo("setpriv", setpriv + " mono " + command);
+            info.UseShellExecute = false;
             info.EnvironmentVariables["HOME"] = home;
             using (var process = Process.Start(info))
             {
@@ -96,6 +98,29 @@ namespace GalvoZa.Tests
             Assert.False(Directory.Exists(Path.Combine(Data, "Dragon Center Updater")));
             Assert.False(File.Exists(Path.Combine(Data, "application.txt")));
             Assert.False(Directory.Exists(Path.Combine(home, "temp")));
+            Assert.All(tasks, task => Assert.False(File.Exists(task)));
+        }
+
+        [Fact]
+        public void FalseGoesOnWhenTheServiceCannotBeRead()
+        {
+            var tasks = SetUpInstall(true);
+            // The service runs as another user and the helper may not read other users'
+            // processes, so the service's main module gives no path that starts.
+            using (var service = Process.Start("setpriv", "--reuid=65534 --regid=65534 --clear-groups bash -c 'exec -a PELRAVEL_ActiveX_Service sleep 120'"))
+            {
+                for (var i = 0; i < 100 && !File.ReadAllText("/proc/" + service.Id + "/cmdline").StartsWith("PELRAVEL_ActiveX_Service"); i++)
+                    System.Threading.Thread.Sleep(50);
+                try
+                {
+                    Assert.Equal(0, Run("false", "--bounding-set=-sys_ptrace --inh-caps=-sys_ptrace"));
+                }
+                finally
+                {
+                    service.Kill();
+                }
+            }
+            Assert.False(Directory.Exists(Path.Combine(Data, "Dragon Center")));
             Assert.All(tasks, task => Assert.False(File.Exists(task)));
         }
 

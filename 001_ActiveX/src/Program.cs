@@ -71,15 +71,21 @@ namespace ActiveX
                 var array2 = Process.GetProcessesByName("PELRAVEL_ActiveX_Service");
                 if (array2.Length != 0)
                 {
-                    // MainModule can throw when the service runs in another session or with higher
-                    // rights; nothing here catches that.
-                    var fileName = array2[0].MainModule.FileName;
-                    var process2 = new Process();
-                    process2.StartInfo.FileName = fileName;
-                    process2.StartInfo.Arguments = "-msiuninstall";
-                    // The uninstaller is started but not awaited, so it runs alongside the
-                    // deletions below.
-                    process2.Start();
+                    // MainModule can throw, or give no path that starts, when the service runs in
+                    // another session or with higher rights; the clean-up below goes on then.
+                    try
+                    {
+                        var fileName = array2[0].MainModule.FileName;
+                        var process2 = new Process();
+                        process2.StartInfo.FileName = fileName;
+                        process2.StartInfo.Arguments = "-msiuninstall";
+                        // The uninstaller is started but not awaited, so it runs alongside the
+                        // deletions below.
+                        process2.Start();
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }
                 try
                 {
