@@ -15,6 +15,8 @@ namespace GalvoZa.Tests
 {
     public class SocketTests : IDisposable
     {
+        // Not the loopback address, so a client that ignores the address it is given finds no server.
+        private static readonly IPAddress Address = IPAddress.Parse("127.0.0.2");
         private readonly BasicSocketServer server = new BasicSocketServer();
         private readonly BlockingCollection<Tuple<string, byte[]>> received = new BlockingCollection<Tuple<string, byte[]>>();
         private readonly BlockingCollection<string> closed = new BlockingCollection<string>();
@@ -22,14 +24,14 @@ namespace GalvoZa.Tests
 
         public SocketTests()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
+            var probe = new TcpListener(Address, 0);
             probe.Start();
             port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             // The clientIP the app's receive handler derives from the handler.
             server.ReceiveMessageEvent += (h, m) => received.Add(Tuple.Create(h.ToString().Split(' ').Last(), ((BasicMessage)m).GetBuffer()));
             server.CloseConnectionEvent += h => closed.Add(h.ToString());
-            server.Init(new IPEndPoint(IPAddress.Loopback, port));
+            server.Init(new IPEndPoint(Address, port));
             server.StartUp();
         }
 
@@ -50,7 +52,7 @@ namespace GalvoZa.Tests
         {
             using (var client = new TcpClient())
             {
-                client.Connect(IPAddress.Loopback, port);
+                client.Connect(Address, port);
                 var stream = client.GetStream();
                 byte[] first = new BasicMessage(new byte[] { 2, 1, 7, 8, 9 }).GetFrame();
                 stream.Write(first, 0, 3);
@@ -78,7 +80,7 @@ namespace GalvoZa.Tests
             using (var client = new BasicSocketClient())
             {
                 client.ReceiveMessageEvent += (h, m) => replies.Add(((BasicMessage)m).GetBuffer());
-                client.Connect(new IPEndPoint(IPAddress.Loopback, port));
+                client.Connect(new IPEndPoint(Address, port));
                 client.SendAsync(new BasicMessage(new byte[] { 0, 0, 65 }));
                 Assert.Equal(new byte[] { 0, 0, 65 }, Next().Item2);
 
@@ -96,7 +98,7 @@ namespace GalvoZa.Tests
         {
             using (var client = new TcpClient())
             {
-                client.Connect(IPAddress.Loopback, port);
+                client.Connect(Address, port);
                 client.GetStream().Write(new byte[] { 0xff, 0xff, 0xff, 0xff, 1 }, 0, 5);
                 Assert.True(closed.TryTake(out _, 5000));
                 Assert.Empty(server.GetClientList());
@@ -111,7 +113,7 @@ namespace GalvoZa.Tests
             var debug = new BlockingCollection<string>();
             socket.SocketDebugEvent += (s, e) => debug.Add(e.Message);
 
-            socket.StartClient("127.0.0.1", port);
+            socket.StartClient(Address.ToString(), port);
 
             Assert.True(debug.TryTake(out var text, 5000));
             Assert.Equal("Client connected to remote server.", text);

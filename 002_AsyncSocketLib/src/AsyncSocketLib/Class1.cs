@@ -210,25 +210,31 @@ namespace AsyncSocketLib
             byte[] recvMsg = basicMessage.GetBuffer();
             byte[] msg = new byte[0];
             string result = "";
-            if (recvMsg.Length >= 2)
+            // Each client's messages arrive on their own thread; the lock keeps one message's group
+            // and type from being overwritten by another's before they are handed on.
+            lock (m_ServerCmdLock)
             {
-                m_ServerCmdGroup = recvMsg[0];
-                m_ServerCmdtype = recvMsg[1];
-                msg = new byte[recvMsg.Length - 2];
-                Array.Copy(recvMsg, 2, msg, 0, recvMsg.Length - 2);
-                result = "" + m_ServerCmdGroup + ";" + m_ServerCmdtype + ";" + Encoding.UTF8.GetString(msg);
+                if (recvMsg.Length >= 2)
+                {
+                    m_ServerCmdGroup = recvMsg[0];
+                    m_ServerCmdtype = recvMsg[1];
+                    msg = new byte[recvMsg.Length - 2];
+                    Array.Copy(recvMsg, 2, msg, 0, recvMsg.Length - 2);
+                    result = "" + m_ServerCmdGroup + ";" + m_ServerCmdtype + ";" + Encoding.UTF8.GetString(msg);
+                }
+                else
+                {
+                    m_ServerCmdGroup = 0xff;
+                    m_ServerCmdtype = 0xff;
+                    result = "Bad request: " + Encoding.UTF8.GetString(recvMsg);
+                }
+                OnSocketDebug(new SocketDebugEventArgs() { Message = "Recv : " + result + " from " + clientIP });
+                ExecuteMessageProcessing(clientIP, m_ServerCmdGroup, m_ServerCmdtype, msg);
             }
-            else
-            {
-                m_ServerCmdGroup = 0xff;
-                m_ServerCmdtype = 0xff;
-                result = "Bad request: " + Encoding.UTF8.GetString(recvMsg);
-            }
-            OnSocketDebug(new SocketDebugEventArgs() { Message = "Recv : " + result + " from " + clientIP });
-            ExecuteMessageProcessing(clientIP, m_ServerCmdGroup, m_ServerCmdtype, msg);
 
         }
 
+        readonly object m_ServerCmdLock = new object();
         byte m_ServerCmdGroup = 0xff;
         byte m_ServerCmdtype = 0xff;
 
@@ -320,11 +326,12 @@ namespace AsyncSocketLib
                 m_ClientSocket.ReceiveMessageEvent += client_ReceiveMessageEvent;
                 m_ClientSocket.ConnectionEvent += client_ConnectionEvent;
                 m_ClientSocket.CloseConnectionEvent += client_CloseConnectionEvent;
-                m_ClientSocket.Connect(new IPEndPoint(IPAddress.Loopback, port));
+                m_ClientSocket.Connect(new IPEndPoint(IPAddress.Parse(ip), port));
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                m_ClientSocket = null;
+                OnSocketDebug(new SocketDebugEventArgs() { Message = "Client failed to connect : " + e.Message });
             }
         }
 

@@ -74,7 +74,7 @@ namespace AsyncSocketLib.Command
                 case Type.INIT_CONNECT_RST:
                     break;
                 case Type.Error:
-                    OnSocketDebug(new SocketDebugEventArgs { Message = "InitiateConnection:" + data });
+                    OnSocketDebug(new SocketDebugEventArgs { Message = "InitiateConnection:" + Encoding.UTF8.GetString(data) });
 
                     break;
 

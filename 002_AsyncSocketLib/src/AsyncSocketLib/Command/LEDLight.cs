@@ -86,7 +86,7 @@ namespace AsyncSocketLib.Command
                 case Type.LED_GET_SETTINGS_RST:
                     break;
                 case Type.Error:
-                    OnSocketDebug(new SocketDebugEventArgs { Message = "LEDLight:" + data});
+                    OnSocketDebug(new SocketDebugEventArgs { Message = "LEDLight:" + System.Text.Encoding.UTF8.GetString(data)});
                     break;
 
                 default:

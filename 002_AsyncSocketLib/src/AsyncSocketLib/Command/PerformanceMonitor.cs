@@ -64,7 +64,7 @@ namespace AsyncSocketLib.Command
                 case Type.PERF_DATA_RST:
                     break;
                 case Type.Error:
-                    OnSocketDebug(new SocketDebugEventArgs { Message = "PerformanceMonitor:" + data});
+                    OnSocketDebug(new SocketDebugEventArgs { Message = "PerformanceMonitor:" + System.Text.Encoding.UTF8.GetString(data)});
                     break;
 
                 default:

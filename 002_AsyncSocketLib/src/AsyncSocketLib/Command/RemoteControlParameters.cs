@@ -210,7 +210,7 @@ namespace AsyncSocketLib.Command
                 case (byte)Type.Error:
                     OnSocketDebug(new SocketDebugEventArgs()
                     {
-                        Message = "RemoteControlParameters:" + data
+                        Message = "RemoteControlParameters:" + Encoding.UTF8.GetString(data)
                     });
                     break;
                 default:

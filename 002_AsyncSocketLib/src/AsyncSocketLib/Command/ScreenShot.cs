@@ -62,7 +62,7 @@ namespace AsyncSocketLib.Command
                 case (byte)Type.Error:
                     OnSocketDebug(new SocketDebugEventArgs()
                     {
-                        Message = "ScreenShot:" + data
+                        Message = "ScreenShot:" + System.Text.Encoding.UTF8.GetString(data)
                     });
                     break;
                 default:

@@ -97,7 +97,7 @@ namespace AsyncSocketLib.Command
                     OnSetUpSystemTuner(new SetUpSystemTunerEventArgs()
                     {
                         ClientIP = clientIP,
-                        Message = "ST_PROF_NAME_RST"
+                        Message = "ST_PROF_NAME_REQ"
                     });
 
                     break;
@@ -174,7 +174,7 @@ namespace AsyncSocketLib.Command
                 case (byte)Type.Error:
                     OnSocketDebug(new SocketDebugEventArgs()
                     {
-                        Message = "SystemTuner:" + data
+                        Message = "SystemTuner:" + System.Text.Encoding.UTF8.GetString(data)
                     });
                     break;
 
