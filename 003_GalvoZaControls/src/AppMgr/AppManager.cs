@@ -93,7 +93,9 @@ namespace GalvoZa.Controls.AppMgr
                     // Both image type names are removed before parsing. IconImage is rebuilt from
                     // File for every entry kept below, so whatever the saved text held for it is
                     // not used.
-                    List<AppItem> apps = JsonConvert.DeserializeObject<List<AppItem>>(appsContent.Replace("System.Windows.Interop.InteropBitmap", ""));
+                    // An entry that fails to parse is logged and left out, so the others are kept.
+                    List<AppItem> apps = JsonConvert.DeserializeObject<List<AppItem>>(appsContent.Replace("System.Windows.Interop.InteropBitmap", ""),
+                        new JsonSerializerSettings { Error = (sender, args) => { Helpers.Log(args.ErrorContext.Error.Message); args.ErrorContext.Handled = true; } });
 
                     // Walks backwards so RemoveAt does not shift entries not yet visited. Entries
                     // whose File is missing are dropped. File.Exists is false for a null or empty
@@ -103,7 +105,15 @@ namespace GalvoZa.Controls.AppMgr
                     {
                         if (File.Exists(apps[i].File))
                         {
-                            apps[i].IconImage = ImageIcon(apps[i].File);
+                            // An icon that cannot be read leaves this entry without one.
+                            try
+                            {
+                                apps[i].IconImage = ImageIcon(apps[i].File);
+                            }
+                            catch (Exception ex)
+                            {
+                                Helpers.Log(ex.Message);
+                            }
                         }
                         else
                             apps.RemoveAt(i);
@@ -449,6 +459,8 @@ namespace GalvoZa.Controls.AppMgr
                     imgOfApp = ChangeIconToImageSource(splitIcons);
                 }
             }
+            // The image holds its own copy of the pixels, so the icon's handle is freed here.
+            splitIcons?.Dispose();
             return imgOfApp;
         }
 

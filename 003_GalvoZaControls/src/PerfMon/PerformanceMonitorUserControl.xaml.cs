@@ -138,13 +138,13 @@ namespace GalvoZa.Controls.PerfMon
       set
       {
         isStopBW = value;
-        // Setting true starts the CPU readings and the loop only when the worker is idle. Setting
+        // Setting true starts the CPU readings, and the loop when the worker is idle. Setting
         // false always stops them.
         if (value == true)
         {
+          StartCpuValue();
           if (bw.IsBusy != true)
           {
-            StartCpuValue();
             bw.RunWorkerAsync();
           }
         }
@@ -164,8 +164,10 @@ namespace GalvoZa.Controls.PerfMon
       while (IsStopBW)
       {
         m_PerfMon.UpdateAll();
-        tuneMer.GPU_Core = m_PerfMon.GPU_Core + " MHz";
-        tuneMer.GPU_VRAM = m_PerfMon.GPU_VRAM + " MHz";
+        // As in the one-shot update, the "N/A" marker is passed on without the " MHz" suffix.
+        bool gpuNA = m_PerfMon.GPU_Core == "N/A";
+        tuneMer.GPU_Core = gpuNA ? m_PerfMon.GPU_Core : m_PerfMon.GPU_Core + " MHz";
+        tuneMer.GPU_VRAM = gpuNA ? m_PerfMon.GPU_VRAM : m_PerfMon.GPU_VRAM + " MHz";
 
         bw.ReportProgress(0);
         // With this pause, readings refresh about once a second while the panel is shown.
@@ -192,11 +194,11 @@ namespace GalvoZa.Controls.PerfMon
       {
         Ini_Perf();
         // This sets the field directly, so the IsStopBW setter does not start the worker a second
-        // time.
+        // time. The CPU readings start again even when the loop is still running after a hide.
         isStopBW = true;
+        StartCpuValue();
         if (bw.IsBusy != true)
         {
-          StartCpuValue();
           bw.RunWorkerAsync();
         }
       }

@@ -38,7 +38,7 @@ namespace GalvoZa.Controls.UpgrRecov
 
             // DataContext is read only on Loaded, so m_SysInfo stays null until then, or if the
             // context isn't a SysInfo instance.
-            m_SysInfo = (GalvoZa.Libraries.SysInfo)this.DataContext;
+            m_SysInfo = this.DataContext as GalvoZa.Libraries.SysInfo;
         }
 
         private void btn_launch_burnRecov_Click(object sender, RoutedEventArgs e)

@@ -11,7 +11,7 @@ public partial class Arc_Control : UserControl
 
             /// <summary>
             /// Percentage text, read with the invariant culture so "42.5" parses the same on every
-            /// machine. Text that fails to parse draws as 0.
+            /// machine. Null or text that fails to parse draws as 0.
             /// </summary>
             public static DependencyProperty CurrentValueProperty = DependencyProperty.Register("CurrentValue",
                 typeof(string), typeof(Arc_Control), new PropertyMetadata(OnVerticalChanged));
@@ -21,7 +21,7 @@ public partial class Arc_Control : UserControl
                 double b = 0;
                 // TryParse with NumberStyles.Number already yields the value, so the Parse call
                 // re-reads text that is known to parse.
-                if (double.TryParse(e.NewValue.ToString(), System.Globalization.NumberStyles.Number,
+                if (double.TryParse((string)e.NewValue, System.Globalization.NumberStyles.Number,
                     System.Globalization.CultureInfo.InvariantCulture, out b))
                     b = double.Parse(e.NewValue.ToString(),
                         System.Globalization.CultureInfo.InvariantCulture);

@@ -245,24 +245,25 @@ namespace GalvoZa.Controls.TuneMgr.TuneMarSubControl
                 vr_Ready = value;
                 if (value)
                 {
-                    vr_Status = false;
-                    if (((MainWindow)Application.Current.MainWindow).VR_Window.Is_Start_VR_Ready_ON_WatchDevice)
+                    // Restores whatever the activation switched, even when watching was turned off
+                    // while the headset was active.
+                    if (vr_Status)
                     {
                         Profile temp = tuneMer.DefauleStatusProfile;
-                        // Restores the Shift captured at activation; if no activation happened,
-                        // shiftMode is still 0.
+                        // Restores the Shift captured at activation.
                         temp.Shift = this.shiftMode;
                         tuneMer.DefauleStatusProfile = temp;
-                        if (tuneMer.Is_Support_GPU)
+                        if (tuneMer.IsSupportOC == Visibility.Visible && tuneMer.Is_Support_GPU)
                         {
-                            // Always switches vsync and high performance off rather than back to
-                            // GPU_v_syn/GPU_HighPer captured earlier.
-                            tuneMer.GPU_SetVerticalSyncMode(false);
-                            tuneMer.GPU_SetHighPerformanceProfile(false);
+                            // Puts vsync and high performance back to GPU_v_syn/GPU_HighPer
+                            // captured at activation.
+                            tuneMer.GPU_SetVerticalSyncMode(GPU_v_syn);
+                            tuneMer.GPU_SetHighPerformanceProfile(GPU_HighPer);
                         }
                         if (tuneMer.Nahimic_VR_Visible == Visibility.Visible)
                             Nahimic_VR_Status = false;
                     }
+                    vr_Status = false;
 
                     show_Noties = false;
                 }
